@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 
 public class Toy : MonoBehaviour {
 
@@ -223,6 +224,14 @@ public class Toy : MonoBehaviour {
     public void MarkAsCopy()
     {
         MarkedCopy = true;
+    }
+
+    /// <summary>
+    /// A short win bounce of the toy on the table, after delay seconds.
+    /// </summary>
+    public void WinAnim(float duration, float delay)
+    {
+        ToyOnTable.transform.DOPunchScale(Vector3.one * 0.2f, duration, 1, 1f).SetDelay(delay);
     }
 
     public void hideToyOnTable()

@@ -130,7 +130,7 @@ public class ToyScript : MonoBehaviour
 	/// </summary>
 	private GameObject getNewPosition(int index)
 	{
-		if(PlaygroundController.Instance.NameScene == PlaygroundController.NamesScenes.Children)
+		if(PlaygroundController.Instance.NameScene == PlaygroundController.NamesScenes.KidRoom)
 		{
 			return PlaygroundController.Instance.Album.GetComponent<PositionInAlbum>().Scene1[index];
 		}
