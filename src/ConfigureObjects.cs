@@ -8,6 +8,7 @@ public class ConfigureObjects : MonoBehaviour {
 
 	void Awake ()
 	{
+		ConfigurateWorld ();
 	}
 
 	void ConfigurateWorld()
