@@ -179,6 +179,7 @@ public class PlayAnimationsHippoChildrenRoom : PlayAnimationBase
         TweenCallback phrase5 = () =>
         {
             NamePhrase = NamesPhrase.phrase5;
+            skip = 2;
             CharacterAnimation.state.SetAnimation(0, NamesAnimations.PRGreenOnFloor.ToString(), false);
             CharacterAnimationHippo.state.SetAnimation(0, NamesAnimationsHippo.Idle2.ToString(), true);
             IsPeppePlay = true;
@@ -376,6 +377,16 @@ public class PlayAnimationsHippoChildrenRoom : PlayAnimationBase
             playSound(aClip, true), phrase1, false);
     }
 
+
+    private void OnEnable()
+    {
+        EasyTouch.On_TouchStart += OnTouchDown;
+    }
+
+    private void OnDisable()
+    {
+        EasyTouch.On_TouchStart -= OnTouchDown;
+    }
 
     private void OnTouchDown(Gesture gesture)
     {

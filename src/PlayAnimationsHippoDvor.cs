@@ -121,6 +121,16 @@ public class PlayAnimationsHippoDvor : PlayAnimationBase
     }
 
 
+    private void OnEnable()
+    {
+        EasyTouch.On_TouchStart += OnTouchDown;
+    }
+
+    private void OnDisable()
+    {
+        EasyTouch.On_TouchStart -= OnTouchDown;
+    }
+
     private void OnTouchDown(Gesture gesture)
     {
         print("Skip to Touch");

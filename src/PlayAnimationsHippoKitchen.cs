@@ -104,6 +104,16 @@ public class PlayAnimationsHippoKitchen : PlayAnimationBase {
 		DOVirtual.DelayedCall(PuzzlesController.Instance.playSound(aClip, true), callback);
 	}
 
+	void OnEnable()
+	{
+		EasyTouch.On_TouchStart += OnTouchDown;
+	}
+
+	void OnDisable()
+	{
+		EasyTouch.On_TouchStart -= OnTouchDown;
+	}
+
 	void OnTouchDown(Gesture gesture){
 		print ("Skip to Touch");
 		stopSound ();

@@ -271,6 +271,16 @@ public class PlayAnimationsHippoMajak : PlayAnimationBase {
         DOVirtual.DelayedCall(PuzzlesController.Instance.playSound(aClip, true), phrase2);
     }
 
+    void OnEnable()
+    {
+        EasyTouch.On_TouchStart += OnTouchDown;
+    }
+
+    void OnDisable()
+    {
+        EasyTouch.On_TouchStart -= OnTouchDown;
+    }
+
     void OnTouchDown(Gesture gesture)
     {
         print("Skip to Touch");

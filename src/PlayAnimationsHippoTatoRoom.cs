@@ -189,6 +189,16 @@ public class PlayAnimationsHippoTatoRoom : PlayAnimationBase
         DOVirtual.DelayedCall(PuzzlesController.Instance.playSound(aClip, true), phrase2);
     }
 
+    void OnEnable()
+    {
+        EasyTouch.On_TouchStart += OnTouchDown;
+    }
+
+    void OnDisable()
+    {
+        EasyTouch.On_TouchStart -= OnTouchDown;
+    }
+
     void OnTouchDown(Gesture gesture)
     {
         stopSound();

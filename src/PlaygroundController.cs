@@ -52,6 +52,15 @@ public class PlaygroundController : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The stage's play time, which ShowWinTable counts the stars by; it stops when the game is over.
+	/// </summary>
+	void Update()
+	{
+		if (!isGameOver)
+			Timer += Time.deltaTime;
+	}
+
+	/// <summary>
 	/// Unknown names fall through with no change, so NameScene keeps its previous or Inspector
 	/// value.
 	/// </summary>

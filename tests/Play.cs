@@ -17,6 +17,7 @@ namespace Tests
 			DataManager.SetLevel(0);
 			DataManager.Level = level;
 			DataManager.SetFirstRun(firstRunDone);
+			DataManager.Difficulty = true;
 			GameScenes.Install();
 		}
 
@@ -26,12 +27,13 @@ namespace Tests
 			Host.Frame();
 		}
 
-		/// <summary>The stage of that place, opened from a saved game.</summary>
+		/// <summary>The stage of that place, opened from a saved game and instantiated.</summary>
 		public static void Stage(PlaygroundController.NamesScenes place)
 		{
 			NewRun(true, (int)place);
 			DataManager.SetLevel((int)place);
 			Load("Sample");
+			Host.Frame();
 		}
 
 		public static string Scene { get { return SceneManager.GetActiveScene().name; } }
@@ -39,6 +41,35 @@ namespace Tests
 		public static List<Toy> Toys { get { return PuzzlesController.Instance.ToysAll.Select(t => t.GetComponent<Toy>()).ToList(); } }
 
 		public static T Find<T>() { return Host.Find<T>().Single(); }
+
+		/// <summary>The stage's voice: the hippo's and the other characters' phrases.</summary>
+		public static AudioSource Voice { get { return PuzzlesController.Instance.audioSound; } }
+
+		/// <summary>Whether a clip of that name is playing now.</summary>
+		public static bool Playing(string clip) { return Host.Find<AudioSource>().Any(s => s.isPlaying && s.clip.name == clip); }
+
+		/// <summary>The live object of that type in the stage that is being played (prefabs left out).</summary>
+		public static T InStage<T>() where T : Component { return Host.Find<T>().Single(c => c.gameObject.activeInHierarchy); }
+
+		public static void Drag(Vector3 from, Vector3 to)
+		{
+			Host.PointerDown(from);
+			Host.Frame();
+			Host.PointerMove(to);
+			Host.Frame();
+			Host.PointerUp();
+			Host.Frame();
+		}
+
+		/// <summary>Taps each toy of the stage in turn, waiting that long after each tap.</summary>
+		public static void TapEachToy(float wait)
+		{
+			foreach (Toy toy in Toys)
+			{
+				Tap(toy.ToyOnTable.transform.position);
+				Host.Run(wait);
+			}
+		}
 
 		public static void Tap(Vector3 world)
 		{

@@ -10,9 +10,7 @@ namespace Tests
 	{
 		public ProgressTests()
 		{
-			Host.Reset();
-			PlayerPrefs.DeleteAll();
-			DataManager.RestartGame(true);
+			Play.NewRun();
 		}
 
 		[Fact]

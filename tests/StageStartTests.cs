@@ -19,7 +19,6 @@ namespace Tests
 		public void IntroRunsUntilTheToysAreLitAndThePlaceholdersShow(Place place)
 		{
 			Play.Stage(place);
-			Host.Frame();
 			PuzzlesController stage = PuzzlesController.Instance;
 			PlaygroundController pc = PlaygroundController.Instance;
 
