@@ -212,8 +212,8 @@ namespace Test
             list.RemoveAt(index);
             currentResultPixelsPart1 = 0;
             currentResultPixelsPart2 = 0;
-            // Each count is the number of pixels that had alpha above 0 before the quadrant was
-            // cleared. These counts are the targets for CalculateHard.
+            // Each count is the number of the reference picture's pixels (alpha above 0) in the
+            // quadrant. These counts are the targets for CalculateHard.
             countResultPixelsPart1 = ChangeTextureWithPart(part1);
             countResultPixelsPart2 = ChangeTextureWithPart(part2);
             Debug.Log(countResultPixelsPart1 + "  |  " + countResultPixelsPart2);
@@ -257,7 +257,7 @@ namespace Test
             {
                 for (int j = startY; j < finishY; j++)
                 {
-                    if(texture.GetPixel(i,j).a>0)
+                    if(m_ExampleTexture.GetPixel(i,j).a>0)
                     {
                         count++;
                     }
