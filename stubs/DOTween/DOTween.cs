@@ -12,7 +12,7 @@ namespace DG.Tweening
 
 	public enum Ease { OutQuad, Linear, InSine, OutCubic, InCirc, OutBack }
 
-	public enum LoopType { Restart, Yoyo, Incremental }
+	public enum LoopType { Restart, Incremental }
 
 	public enum RotateMode { Fast, FastBeyond360 }
 
@@ -93,8 +93,6 @@ namespace DG.Tweening
 			}
 			int loop = duration > 0 ? (int)(elapsed / duration) : 0;
 			float t = duration > 0 ? elapsed / duration - loop : 1;
-			if (loopType == LoopType.Yoyo && loop % 2 == 1)
-				t = 1 - t;
 			apply((loopType == LoopType.Incremental ? loop : 0) + Eased(t));
 		}
 

@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return delta; } }
 	}
 
-	public enum KeyCode { None, C, M, O, S, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8 }
+	public enum KeyCode { C, M, O, S, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8 }
 
 	public static class Input
 	{

@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 	}
 

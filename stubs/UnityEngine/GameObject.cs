@@ -10,8 +10,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool active = true;
 		[NonSerialized] internal bool dontDestroyOnLoad;
 
-		public GameObject() : this("New Game Object") { }
-
 		/// <summary>A RectTransform among the types takes the place of the Transform, as in Unity.</summary>
 		public GameObject(string name, params Type[] components)
 		{
