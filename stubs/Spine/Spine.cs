@@ -45,7 +45,7 @@ namespace Spine
 	public class AnimationState
 	{
 		/// <summary>The length of every animation, in seconds.</summary>
-		public const float PlainLength = 1f;
+		internal const float PlainLength = 1f;
 
 		readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
 		readonly Dictionary<int, Queue<TrackEntry>> queued = new Dictionary<int, Queue<TrackEntry>>();
