@@ -348,15 +348,15 @@ public class GameMenuController : MonoBehaviour {
                     SetIconsParams(house2Image, house2ImageCheck, true);
                     SetIconsParams(house3Image, house3ImageCheck, true);
                     SetIconsParams(sad1Image, sad1ImageCheck, true);
-                    SetIconsParams(sad3Image, sad3ImageCheck);
+                    SetIconsParams(sad2Image, sad2ImageCheck);
                     break;
                 case 5:
                     SetIconsParams(house1Image, house1ImageCheck, true);
                     SetIconsParams(house2Image, house2ImageCheck, true);
                     SetIconsParams(house3Image, house3ImageCheck, true);
                     SetIconsParams(sad1Image, sad1ImageCheck, true);
-                    SetIconsParams(sad2Image, sad2ImageCheck);
-                    SetIconsParams(sad3Image, sad3ImageCheck, true);
+                    SetIconsParams(sad2Image, sad2ImageCheck, true);
+                    SetIconsParams(sad3Image, sad3ImageCheck);
                     break;
                 case 6:
                     SetIconsParams(house1Image, house1ImageCheck, true);
@@ -464,6 +464,7 @@ public class GameMenuController : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         PressKey();
+        SetLevel();
     }
 
     public void SetLevels(int value)

@@ -86,6 +86,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void NumberKeysRaiseTheLevelAndSaveIt()
+		{
+			OpenMap(0);
+			Host.PressKey(KeyCode.Alpha4);
+			Host.Frame();
+			Assert.Equal(3, DataManager.Level);
+			Assert.Contains("LEVEL\t3", File.ReadAllLines(Application.dataPath + "/PlayerPrefs.txt"));
+
+			Host.PressKey(KeyCode.Alpha2);
+			Host.Frame();
+			Assert.Equal(3, DataManager.Level);
+		}
+
+		[Fact]
 		public void LevelsKeyTogglesThePanelAndDoesNothingWithoutOne()
 		{
 			GameMenuController map = OpenMap(0);

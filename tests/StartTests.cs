@@ -70,6 +70,27 @@ namespace Tests
 			Assert.False(map.majak.activeSelf);
 		}
 
+		[Theory]
+		[InlineData(4)]
+		[InlineData(5)]
+		public void TheIconOfTheLevelIsTheOneThatOpensAndTheOneBeforeIsDone(int level)
+		{
+			Play.NewRun(true, level);
+			Play.Load("GameMenu");
+			Host.Frame();
+			GameMenuController map = Play.Find<GameMenuController>();
+			Image[] icons = { map.house1Image, map.house2Image, map.house3Image, map.sad1Image, map.sad2Image, map.sad3Image, map.dvorImage };
+			Sprite[] checks = { map.house1ImageCheck, map.house2ImageCheck, map.house3ImageCheck, map.sad1ImageCheck, map.sad2ImageCheck, map.sad3ImageCheck, map.dvorImageCheck };
+
+			Assert.Equal(checks[level], icons[level].sprite);
+			Assert.True(icons[level].GetComponent<Button>().enabled);
+			Assert.False(Done(icons[level]));
+			Assert.True(Done(icons[level - 1]));
+			Assert.False(icons[level + 1].GetComponent<Button>().enabled);
+			Host.Run(15.1f);
+			Assert.True(icons[level].transform.localScale.y < 1);
+		}
+
 		static bool Done(Image icon) { return icon.transform.GetChild(0).GetComponent<Image>().enabled; }
 
 		[Fact]
