@@ -79,6 +79,7 @@ public class PlayAnimationsHippoDvor : PlayAnimationBase
         playerpos = new Vector2(finishRun.position.x, finishRun.position.y);
         TweenCallback phrase1 = () =>
         {
+            skip = 2;
             CharacterAnimationHippo.state.SetAnimation(1, NamesAnimationsHippo.Idle1.ToString(), true);
             PuzzlesController.Instance.ChangeShine();
             MoveTopPanelka();

@@ -96,6 +96,7 @@ public class PlayAnimationsHippoGarden : PlayAnimationBase
 
 		TweenCallback phrase2 = delegate {
 			NamePhrase = NamesPhrase.phrase2;
+			skip = 2;
 			CharacterAnimationHippo.state.SetAnimation(0, NamesAnimationsHippo.Idle2.ToString(), true);
 			IsPeppePlay = true;
 			IsSayBaba = false;
@@ -204,8 +205,9 @@ public class PlayAnimationsHippoGarden : PlayAnimationBase
 	}
 	
 	void stopSound(){
-		// skip is 0 until the walk ends, 1 while the opening speech plays and 2 once the skipped
-		// path has finished, so a touch only works during the speech and only once.
+		// skip is 0 until the walk ends, 1 while the opening speech plays and 2 once the speech
+		// has ended or the skipped path has finished, so a touch only works during the speech and
+		// only once.
 		if (skip == 1) {			
             TweenCallback phrase2 = delegate {
 				IsPeppePlay = true;

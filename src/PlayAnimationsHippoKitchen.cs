@@ -70,6 +70,7 @@ public class PlayAnimationsHippoKitchen : PlayAnimationBase {
 		playerpos = new Vector2(finishRun.position.x,finishRun.position.y);
 		TweenCallback phrase1 = delegate {
 			NamePhrase = NamesPhrase.phrase1;
+			skip = 2;
 			CharacterAnimationHippo.state.SetAnimation(1, NamesAnimationsHippo.Idle2.ToString(), true);
 			PuzzlesController.Instance.ChangeShine();
 			MoveTopPanelka();

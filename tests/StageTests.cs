@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using Place = PlaygroundController.NamesScenes;
@@ -8,27 +9,45 @@ namespace Tests
 	public class StageTests
 	{
 		[Theory]
-		[InlineData(Place.KidRoom)]
-		[InlineData(Place.Kitchen)]
-		[InlineData(Place.WorkRoom)]
-		[InlineData(Place.Garden)]
-		[InlineData(Place.Yard)]
-		[InlineData(Place.Mayak)]
-		public void ATapSkipsTheSpeechAndATapAfterTheEndDoesNothing(Place place)
+		[InlineData(Place.KidRoom, true)]
+		[InlineData(Place.Kitchen, true)]
+		[InlineData(Place.WorkRoom, true)]
+		[InlineData(Place.Garden, true)]
+		[InlineData(Place.Yard, true)]
+		[InlineData(Place.Mayak, true)]
+		[InlineData(Place.Kitchen, false)]
+		[InlineData(Place.Garden, false)]
+		[InlineData(Place.Yard, false)]
+		public void ATapSkipsTheSpeechAndATapAfterTheEndDoesNothing(Place place, bool tapDuringSpeech)
 		{
 			Play.Stage(place);
 			Host.Run(6.5f);
 			AudioClip speech = Play.Voice.clip;
 			Assert.True(Play.Voice.isPlaying);
 
-			Play.Tap(Vector3.zero);
-			Assert.False(Play.Voice.isPlaying && Play.Voice.clip == speech);
+			if (tapDuringSpeech)
+			{
+				Play.Tap(Vector3.zero);
+				Assert.False(Play.Voice.isPlaying && Play.Voice.clip == speech);
+			}
 
 			Host.Run(5);
 			Assert.True(Play.Toys[0].Light.gameObject.activeSelf);
 			PuzzlesController.Instance.playSound(speech, true);
 			Play.Tap(Vector3.zero);
 			Assert.True(Play.Voice.isPlaying);
+		}
+
+		[Fact]
+		public void ATapWhileTheGardenerSpeaksGoesOnToTheToys()
+		{
+			Play.Stage(Place.Garden);
+			Host.Run(7.5f);
+			Assert.Equal("gm-1", Play.Voice.clip.name);
+
+			Assert.True(Task.Run(() => { Play.Tap(Vector3.zero); Host.Run(3); }).Wait(20000), "the stage hangs");
+
+			Assert.True(Play.Toys[0].Light.gameObject.activeSelf);
 		}
 
 		[Fact]

@@ -1,7 +1,8 @@
 // Renderer stand-in for the Spine runtime (not Spine's code). Skeleton data is art and is not
 // shipped, so every animation runs one plain length. Entries start, end when replaced and when a
-// non-looping one has run its length; AddAnimation queues after the current entry. The host can
-// fire a named timeline event, as the skeleton data would.
+// non-looping one has run its length; AddAnimation queues after the current entry. An entry that
+// SetAnimation replaces after it has been updated ends at the next update, once the entry that
+// replaced it has been updated. The host can fire a named timeline event, as the skeleton data would.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,7 +33,7 @@ namespace Spine
 	public class TrackEntry
 	{
 		public Animation animation;
-		internal bool loop;
+		internal bool loop, updated;
 		internal float time, endAt;
 
 		public Animation Animation { get { return animation; } }
@@ -50,6 +51,7 @@ namespace Spine
 		readonly Dictionary<int, TrackEntry> current = new Dictionary<int, TrackEntry>();
 		readonly Dictionary<int, Queue<TrackEntry>> queued = new Dictionary<int, Queue<TrackEntry>>();
 		readonly Queue<Action> events = new Queue<Action>();
+		readonly List<TrackEntry> replaced = new List<TrackEntry>();
 		bool draining;
 
 		public event TrackEntryDelegate Start, End;
@@ -59,6 +61,12 @@ namespace Spine
 		{
 			Queue(trackIndex).Clear();
 			TrackEntry entry = new TrackEntry { animation = new Animation(animationName), loop = loop };
+			TrackEntry old;
+			if (current.TryGetValue(trackIndex, out old) && old != null && old.updated)
+			{
+				replaced.Add(old);
+				current[trackIndex] = null;
+			}
 			Begin(trackIndex, entry);
 			Drain();
 			return entry;
@@ -98,12 +106,15 @@ namespace Spine
 
 		internal void Update(float dt)
 		{
+			List<TrackEntry> ending = new List<TrackEntry>(replaced);
+			replaced.Clear();
 			foreach (int track in new List<int>(current.Keys))
 			{
 				TrackEntry entry = current[track];
 				if (entry == null)
 					continue;
 				entry.time += dt;
+				entry.updated = true;
 				if (Queue(track).Count > 0 && entry.time >= entry.endAt)
 					Begin(track, Queue(track).Dequeue());
 				else if (Queue(track).Count == 0 && !entry.loop && entry.time >= PlainLength)
@@ -112,6 +123,8 @@ namespace Spine
 					events.Enqueue(() => { if (End != null) End(entry); });
 				}
 			}
+			foreach (TrackEntry entry in ending)
+				events.Enqueue(() => { if (End != null) End(entry); });
 			Drain();
 		}
 
