@@ -87,31 +87,23 @@ namespace Tests
 		}
 
 		[Fact]
-		public void HardModeKeepsBothQuartersPaintedOverTheirPictureAndGivesStars()
+		public void HardModeKeepsEachQuarterPaintedOverItsPictureAndGivesStarsForBoth()
 		{
 			Test2 painter = OpenLac(TypeMode.hard);
 			List<(int x, int y)> quarters = Cleared(painter);
 			Assert.Equal(2, quarters.Count);
 			int[] centres = { 6, 10, 13 };
 
-			Stroke(Rows(quarters[0].x, quarters[0].y, centres, centres), true, false);
-			Stroke(Walk(quarters[0].x + 6, quarters[0].y + 13, quarters[1].x + 6, quarters[1].y + 6), false, false);
+			Stroke(Rows(quarters[0].x, quarters[0].y, centres, centres));
 			Assert.True(painter.isActive);
-			Stroke(Rows(quarters[1].x, quarters[1].y, centres, centres), false);
+			Assert.Equal(Color.red, Shown(painter).GetPixel(quarters[0].x + 10, quarters[0].y + 10));
+			Assert.Equal(Color.clear, Shown(painter).GetPixel(quarters[1].x + 10, quarters[1].y + 10));
+			Stroke(Rows(quarters[1].x, quarters[1].y, centres, centres));
 
 			Assert.False(painter.isActive);
+			Assert.Equal(0.5f, Shown(painter).GetPixel(quarters[0].x + 10, quarters[0].y + 10).a);
 			Host.Run(2.6f);
 			Assert.Equal("2_Lak", painter.AlbomSkeleton.GetComponent<SkeletonAnimation>().AnimationName);
-		}
-
-		static IEnumerable<(int, int)> Walk(int x, int y, int toX, int toY)
-		{
-			while (x != toX || y != toY)
-			{
-				x += System.Math.Clamp(toX - x, -3, 3);
-				y += System.Math.Clamp(toY - y, -3, 3);
-				yield return (x, y);
-			}
 		}
 
 		[Fact]
@@ -126,6 +118,30 @@ namespace Tests
 			Host.Frame();
 
 			Assert.Equal(Color.clear, Shown(painter).GetPixel(quarter.x + 5, quarter.y + 5));
+			Assert.True(painter.isActive);
+		}
+
+		[Fact]
+		public void NormalModeRubbingTheRightHalfGivesStarsAndTheNextPage()
+		{
+			Test2 painter = OpenLac(TypeMode.normal);
+			Stroke(Rows(20, 0, new[] { 5, 10, 15 }, Whole));
+
+			Assert.False(painter.isActive);
+			Host.Run(2.6f);
+			Assert.Equal("2_Lak", painter.AlbomSkeleton.GetComponent<SkeletonAnimation>().AnimationName);
+		}
+
+		[Fact]
+		public void NormalModeWipesARubThatMissesMuchOfThePicture()
+		{
+			Test2 painter = OpenLac(TypeMode.normal);
+			Stroke(Rows(20, 0, new[] { 5, 10, 15 }, new[] { 0, 5, 10, 15, 20, 25 }), true, false);
+			Assert.Equal(Color.red, Shown(painter).GetPixel(30, 10));
+			Host.PointerUp();
+			Host.Frame();
+
+			Assert.Equal(Color.clear, Shown(painter).GetPixel(30, 10));
 			Assert.True(painter.isActive);
 		}
 	}

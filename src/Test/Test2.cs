@@ -173,8 +173,9 @@ namespace Test
             currentResultPixels = 0;
             color = Color.white;
             m_ExampleTexture.Apply();
-            // Outside hard mode the counter becomes width*height. In hard mode only the two chosen
-            // quadrants are cleared and counted.
+            // In easy mode the counter becomes width*height, and in normal mode the reference
+            // picture's pixels in the right half (parts 2 and 3), where normal mode paints. In
+            // hard mode only the two chosen quadrants are cleared and counted.
             if (mode != TypeMode.hard)
             {
                 for (int j = 0; j < sourceTexture.width; j++)
@@ -185,6 +186,8 @@ namespace Test
                         countResultPixels++;
                     }
                 }
+                if (mode == TypeMode.normal)
+                    countResultPixels = ChangeTextureWithPart(2) + ChangeTextureWithPart(3);
                 Debug.Log(countResultPixels);
             }
             else
@@ -422,7 +425,7 @@ namespace Test
                     ChangeGroupPixels();
                     texture.Apply();
                 }
-                // countResultPixels is width*height outside hard mode. For example, 512x512 =
+                // countResultPixels is width*height in easy mode. For example, 512x512 =
                 // 262144 at 0.95 needs more than 249036 revealed pixels.
                 if (currentResultPixels * 1f / countResultPixels > procentPexels)
                 {
@@ -493,8 +496,8 @@ namespace Test
         }
         /// <summary>
         /// A quadrant is checked only after its painted count exceeds its target. It then counts
-        /// the painted pixels that are also opaque in the reference. Passing locks the quadrant;
-        /// failing wipes it and resets its counter.
+        /// the painted pixels that are also opaque in the reference. Passing locks the quadrant
+        /// and keeps what was painted; failing wipes it and resets its counter.
         /// </summary>
         void CalculateHard()
         {
@@ -519,7 +522,6 @@ namespace Test
                 // a target of 8000 and 0.95, 7601 overlapping pixels pass.
                 if (count * 1f / countResultPixelsPart1 > procentPexels)
                 {
-                    ViewResult();
                     countResultPixelsPart1 = int.MaxValue;
                 }
                 else
@@ -549,7 +551,6 @@ namespace Test
                 Debug.Log(count * 1f / countResultPixelsPart2);
                 if (count * 1f / countResultPixelsPart2 > procentPexels)
                 {
-                    ViewResult();
                     countResultPixelsPart2 = int.MaxValue;
                 }
                 else
@@ -558,9 +559,11 @@ namespace Test
                     currentResultPixelsPart2 = 0;
                 }
             }
-            // Stars play only once both quadrants carry the int.MaxValue mark.
+            // The picture shows and the stars play only once both quadrants carry the int.MaxValue
+            // mark.
             if (countResultPixelsPart2 == int.MaxValue && countResultPixelsPart1 == int.MaxValue)
             {
+                ViewResult();
                 ShowStars();
                 isActive = false;
             }
@@ -568,7 +571,7 @@ namespace Test
         }
         /// <summary>
         /// Checks the right half in the easy and normal modes. The check runs only once more pixels
-        /// than the total count have been painted. It passes if enough painted pixels also overlap
+        /// than the target count have been painted. It passes if enough painted pixels also overlap
         /// the reference; otherwise the half is wiped.
         /// </summary>
         void Calculate()
