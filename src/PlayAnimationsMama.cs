@@ -63,7 +63,7 @@ public class PlayAnimationsMama: MonoBehaviour {
 			} else {
 				CharacterAnimation.state.SetAnimation (0, NamesAnimations.CookingSalt.ToString(), false);
 			}
-		} else if (trackEntry.animation.name == NamesAnimations.CookingSalt.ToString()) {
+		} else if (trackEntry.animation.name == NamesAnimations.CookingSalt.ToString() || trackEntry.animation.name == NamesAnimations.Idle1.ToString()) {
 				if (says) {
 				CharacterAnimation.state.SetAnimation (0, NamesAnimations.Say.ToString (), false);
 			} else {

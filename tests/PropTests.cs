@@ -117,6 +117,8 @@ namespace Tests
 			mama.says = false;
 			Host.Run(1);
 			Assert.Equal("Idle1", skeleton.AnimationName);
+			Host.Run(1);
+			Assert.Equal("Cooking", skeleton.AnimationName);
 		}
 
 		[Fact]
