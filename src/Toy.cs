@@ -210,8 +210,7 @@ public class Toy : MonoBehaviour {
             Light.gameObject.SetActive(false);
             if (ToyOnTable.transform.rotation.z != 0)
             {
-                // All-zero components make an invalid quaternion rather than identity.
-                ToyOnTable.transform.rotation = new Quaternion(0f, 0f, 0f, 0);
+                ToyOnTable.transform.rotation = Quaternion.identity;
             }
 
         }

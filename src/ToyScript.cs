@@ -186,7 +186,7 @@ public class ToyScript : MonoBehaviour
     {
         if (focus)
         {
-            if (toy.IsMarked())
+            if (toy != null && toy.IsMarked())
             {
                 toy.ToyOnScreen.gameObject.GetComponent<SpriteRenderer>().enabled = false;
             }

@@ -71,11 +71,13 @@ namespace Tests
 			Play.Stage(Place.Kitchen);
 			Host.Run(10);
 			Toy toy = Play.Toys[0];
+			toy.ToyOnTable.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 30));
 
 			Play.Tap(toy.ToyOnTable.transform.position);
 			Host.Run(1.1f);
 
 			Assert.True(toy.IsMarked());
+			Assert.Equal(Quaternion.identity, toy.ToyOnTable.transform.rotation);
 			Assert.Same(toy.ToyOnScreen.transform, toy.ToyOnTable.transform.parent);
 			Assert.Equal(toy.ToyOnScreen.transform.position, PlaygroundController.Instance.Stars[0].transform.position);
 			Assert.True(Play.Playing("Zvezdi"));
@@ -101,6 +103,11 @@ namespace Tests
 
 			Play.Drag(onTable, toy.ToyOnScreen.transform.position + new Vector3(0.4f, 0.3f, 0));
 			Assert.True(toy.IsMarked());
+
+			Toy unlinked = Play.Toys[1];
+			unlinked.ToyOnTable.toy = null;
+			Play.Drag(unlinked.ToyOnTable.transform.position, unlinked.ToyOnScreen.transform.position);
+			Assert.True(unlinked.IsMarked());
 		}
 
 		[Fact]
