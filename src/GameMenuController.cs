@@ -224,6 +224,7 @@ public class GameMenuController : MonoBehaviour {
         if (sweetsTextAsset == null)
         {
             Debug.LogWarning("No file \"Points\" found");
+            return;
         }
         else
         {

@@ -19,8 +19,10 @@ public class PlayAnimationAlbum : MonoBehaviour {
 		if (nameAnimation == string.Empty)
 			return;
 		GetComponent<SkeletonAnimation> ().state.AddAnimation (0, nameAnimation, false, 0);
-		if (onEndBool)
+		if (onEndBool) {
+			GetComponent<SkeletonAnimation> ().state.End -= OnEnd;
 			GetComponent<SkeletonAnimation> ().state.End += OnEnd;
+		}
 
 	}
 
@@ -125,6 +127,7 @@ public class PlayAnimationAlbum : MonoBehaviour {
 			AudioController.PlaySound ("List per");
 		}
 		transform.DOScale (new Vector3 (50f, 50f, 1f), 1f);
+		AlbomSkeleton.state.End -= EndAnimation;
 		AlbomSkeleton.state.End += EndAnimation;
 		isStarted = true;
 	}

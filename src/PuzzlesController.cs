@@ -221,8 +221,8 @@ public class PuzzlesController : MonoBehaviour
 
 
 					Toys [indx].MarkAsWin (true);
-					// The level counts as complete only when the last toy in the list is placed.
-					if (indx == (Toys.Count - 1)) {
+					// The level counts as complete once every toy is placed.
+					if (CheckIfWin ()) {
 						LevelComplited = true;
 					}
 					PlaygroundController.Instance.ShowStars (Toys [indx].GetPos ());
